@@ -6,12 +6,12 @@ using System.Collections.Generic;
 /// The owner sends its position every serialize tick. Receivers keep up to 100 samples and glide
 /// toward the newest one at their average speed.
 /// </summary>
-public class VMSync : Photon.MonoBehaviour
+public class VMSync : Photon.MonoBehaviour, IPunObservable
 {
     List<Vector3> receivedPositionsArray = new List<Vector3>();
     List<float> receivedTimestampsArray = new List<float>();
 
-    void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+    public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.isWriting)
         {

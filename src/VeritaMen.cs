@@ -199,7 +199,7 @@ public abstract class VeritaMen : MonoBehaviour
                     float y8x2y8x1;
 
                     if (westSpawnX - x == 0)
-                        y8x2y8x1 = walls.pointBLocksWS[pointColor][player].x;
+                        y8x2y8x1 = walls.pointBLocksWS[pointColor][player].x - x;
                     else
                         y8x2y8x1 = walls.pointBLocksWS[pointColor][player].y - (westSpawnY - y2) / (westSpawnX - x) * walls.pointBLocksWS[pointColor][player].x - (-((westSpawnY - y2) / (westSpawnX - x) * x) + y2);
 
