@@ -153,7 +153,6 @@ public class ExampleScene
             panel.offsetMax = new Vector2(-20, 50);
             Child(button.gameObject, "cd_over_effect").SetActive(false);
             typeof(AbilitiesUI).GetField(prefix + "Button").SetValue(bar, button);
-            typeof(AbilitiesUI).GetField(prefix + "Icon").SetValue(bar, new Sprite(prefix + " icon"));
             typeof(AbilitiesUI).GetField(prefix + "CDIcon").SetValue(bar, new Sprite(prefix + " cooldown icon"));
         }
         bar.blueHiddenAbility = Placeholder(prefabs, "blueHiddenAbility");

@@ -7,7 +7,7 @@ public class AudioNetworking : Photon.MonoBehaviour
 {
     public void CallPRPCPlaySound(string soundName)
     {
-        photonView.RPC("PRPC_PlaySound", PhotonTargets.All, soundName);
+        photonView.RPC("PRPC_PlaySound", PhotonTargets.AllViaServer, soundName);
     }
 
     [PunRPC]

@@ -219,11 +219,7 @@ namespace UnityEngine
         public Vector2 offsetMax;
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal List<Coroutine> coroutines = new List<Coroutine>();
         internal bool started;
@@ -289,13 +285,6 @@ namespace UnityEngine
                     if (!coroutine.Resume()) behaviour.coroutines.Remove(coroutine);
                 }
             }
-        }
-
-        /// <summary>Runs frames until the given seconds have passed.</summary>
-        public static void Run(float seconds, float deltaTime = 0.025f)
-        {
-            for (float passed = 0; passed < seconds - 1e-4f; passed += deltaTime)
-                Step(deltaTime);
         }
 
         /// <summary>Empties the scene and sets the clock back, for a new scene.</summary>
