@@ -199,13 +199,14 @@ public class Bulldozer : VeritaMen
         } else if (currentPos == 11)
         {
             // At the last path index there is no square ahead. Without a standing wall at index 4,
-            // the bulldozer is removed over the network, and the move below reads movePath[11]
-            // with zero steps.
+            // the bulldozer is flagged and removed over the network, so it neither crushes nor
+            // moves below.
             if (walls.wallsArray[walledTeamID, 4])
             {
                 walls.SiegeWallOf(walledTeamID, 5);
             } else
             {
+                toBeDestroyedInCurrentFrame = true;
                 PhotonNetwork.Destroy(this.gameObject);
             }
         }

@@ -34,17 +34,20 @@ public class VMSync : Photon.MonoBehaviour, IPunObservable
                 return;
 
             float averageSpeed = 0;
+            int intervals = 0;
             int i = 0;
             for (i = 0; i <= receivedPositionsArray.Count - 1; i++)
             {
-                if (i == 0)
+                // Two samples that arrived in the same frame have no spacing, so no speed.
+                if (i == 0 || receivedTimestampsArray[i] == receivedTimestampsArray[i - 1])
                     continue;
                 else
                 {
                     float pointSpeed = Vector3.Distance(receivedPositionsArray[i], receivedPositionsArray[i-1]) / (receivedTimestampsArray[i] - receivedTimestampsArray[i - 1]);
                     // Running mean over the intervals. Speeds 2 then 4 give 2, then (2*1 + 4) / 2
                     // = 3.
-                    averageSpeed = (averageSpeed * (i-1) + pointSpeed) / i;
+                    intervals++;
+                    averageSpeed = (averageSpeed * (intervals - 1) + pointSpeed) / intervals;
                 }
             }
 

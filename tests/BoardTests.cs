@@ -238,6 +238,11 @@ public class BoardTests
         scene.Run(0.5f);
         Assert.Equal(new Vector3(1, -2, 0), copy.transform.position);
 
+        // Two updates dispatched in one frame: the copy glides from where it stands, not jumps.
+        copy.OnPhotonSerializeView(new PhotonStream(false, new object[] { new Vector3(1, -1, 0) }), new PhotonMessageInfo());
+        copy.OnPhotonSerializeView(new PhotonStream(false, new object[] { new Vector3(1, 0, 0) }), new PhotonMessageInfo());
+        Assert.Equal(new Vector3(1, -2, 0), copy.transform.position);
+
         PhotonNetwork.Destroy(queen.gameObject);
         scene.Run(0.1f);
         Assert.False(copy);
