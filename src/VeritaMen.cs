@@ -151,17 +151,17 @@ public abstract class VeritaMen : MonoBehaviour
 
             if (this.legalMovesArray[x2, y2])
             {
-                for (int player = 0; player < 7; player++)
+                for (int point = 0; point < 7; point++)
                 {
-                    float y8x2y8x1;
+                    float offsetFromLine;
 
                     // A vertical line: a point is on it when its x equals pos.x.
                     if (x2 - x == 0)
-                        y8x2y8x1 = walls.pointBlocksHG[pointColor][player].x - x;
+                        offsetFromLine = walls.pointBlocksHG[pointColor][point].x - x;
                     else
-                        y8x2y8x1 = walls.pointBlocksHG[pointColor][player].y - (y2 - y) / (x2 - x) * walls.pointBlocksHG[pointColor][player].x - (-((y2 - y) / (x2 - x) * x) + y);
+                        offsetFromLine = walls.pointBlocksHG[pointColor][point].y - (y2 - y) / (x2 - x) * walls.pointBlocksHG[pointColor][point].x - (-((y2 - y) / (x2 - x) * x) + y);
 
-                    if (y8x2y8x1 == 0)
+                    if (offsetFromLine == 0)
                     {
                         legalMovesArray[x2, y2] = false;
                         break;
@@ -194,16 +194,16 @@ public abstract class VeritaMen : MonoBehaviour
 
                 x = (int)this.pos.x;
                 int y2 = (int)this.pos.y;
-                for (int player = 0; player < 3; player++)
+                for (int point = 0; point < 3; point++)
                 {
-                    float y8x2y8x1;
+                    float offsetFromLine;
 
                     if (westSpawnX - x == 0)
-                        y8x2y8x1 = walls.pointBLocksWS[pointColor][player].x - x;
+                        offsetFromLine = walls.pointBLocksWS[pointColor][point].x - x;
                     else
-                        y8x2y8x1 = walls.pointBLocksWS[pointColor][player].y - (westSpawnY - y2) / (westSpawnX - x) * walls.pointBLocksWS[pointColor][player].x - (-((westSpawnY - y2) / (westSpawnX - x) * x) + y2);
+                        offsetFromLine = walls.pointBLocksWS[pointColor][point].y - (westSpawnY - y2) / (westSpawnX - x) * walls.pointBLocksWS[pointColor][point].x - (-((westSpawnY - y2) / (westSpawnX - x) * x) + y2);
 
-                    if (y8x2y8x1 == 0)
+                    if (offsetFromLine == 0)
                     {
                         this.legalMovesArray[westSpawnX, westSpawnY] = false;
                         break;
