@@ -178,39 +178,39 @@ public class AbilitiesUI : MonoBehaviour {
         // offsets, e.g. offsets (-300, 20) become (-20, 300).
         if (thisPlayerController.clientTeam == Team.BLUE) //unrotate the infopanel of the button (since they are rotated)
         {
-            RectTransform theizPanel = theHiddenAbilityButton.transform.Find("abilityInfoPanel").transform as RectTransform;
-            RectTransform theizPanel2 = theAbilityButton1.transform.Find("abilityInfoPanel").transform as RectTransform;
-            RectTransform theizPanel3 = theAbilityButton2.transform.Find("abilityInfoPanel").transform as RectTransform;
+            RectTransform theInfoPanel = theHiddenAbilityButton.transform.Find("abilityInfoPanel").transform as RectTransform;
+            RectTransform theInfoPanel2 = theAbilityButton1.transform.Find("abilityInfoPanel").transform as RectTransform;
+            RectTransform theInfoPanel3 = theAbilityButton2.transform.Find("abilityInfoPanel").transform as RectTransform;
 
-            Vector2 min = theizPanel.offsetMin;
-            Vector2 max = theizPanel.offsetMax;
+            Vector2 min = theInfoPanel.offsetMin;
+            Vector2 max = theInfoPanel.offsetMax;
 
             float right = max.x;
             max.x = -min.x;
             min.x = -right;
 
-            theizPanel.offsetMax = max;
-            theizPanel.offsetMin = min;
+            theInfoPanel.offsetMax = max;
+            theInfoPanel.offsetMin = min;
 
-            min = theizPanel2.offsetMin;
-            max = theizPanel2.offsetMax;
-
-            right = max.x;
-            max.x = -min.x;
-            min.x = -right;
-
-            theizPanel2.offsetMax = max;
-            theizPanel2.offsetMin = min;
-
-            min = theizPanel3.offsetMin;
-            max = theizPanel3.offsetMax;
+            min = theInfoPanel2.offsetMin;
+            max = theInfoPanel2.offsetMax;
 
             right = max.x;
             max.x = -min.x;
             min.x = -right;
 
-            theizPanel3.offsetMax = max;
-            theizPanel3.offsetMin = min;
+            theInfoPanel2.offsetMax = max;
+            theInfoPanel2.offsetMin = min;
+
+            min = theInfoPanel3.offsetMin;
+            max = theInfoPanel3.offsetMax;
+
+            right = max.x;
+            max.x = -min.x;
+            min.x = -right;
+
+            theInfoPanel3.offsetMax = max;
+            theInfoPanel3.offsetMin = min;
         }
 
         // One overlay per button at the same position, keyed by ability so
@@ -284,28 +284,28 @@ public class AbilitiesUI : MonoBehaviour {
         // Only the two normal buttons are mirrored; the placeholder has no info panel lookup here.
         if (thisPlayerController.clientTeam == Team.BLUE) //unrotate the infopanel of the button (since they are rotated)
         {
-            RectTransform theizPanel = theAbilityButton1.transform.Find("abilityInfoPanel").transform as RectTransform;
-            RectTransform theizPanel2 = theAbilityButton2.transform.Find("abilityInfoPanel").transform as RectTransform;
+            RectTransform theInfoPanel = theAbilityButton1.transform.Find("abilityInfoPanel").transform as RectTransform;
+            RectTransform theInfoPanel2 = theAbilityButton2.transform.Find("abilityInfoPanel").transform as RectTransform;
 
-            Vector2 min = theizPanel.offsetMin;
-            Vector2 max = theizPanel.offsetMax;
+            Vector2 min = theInfoPanel.offsetMin;
+            Vector2 max = theInfoPanel.offsetMax;
 
             float right = max.x;
             max.x = -min.x;
             min.x = -right;
 
-            theizPanel.offsetMax = max;
-            theizPanel.offsetMin = min;
+            theInfoPanel.offsetMax = max;
+            theInfoPanel.offsetMin = min;
 
-            min = theizPanel2.offsetMin;
-            max = theizPanel2.offsetMax;
+            min = theInfoPanel2.offsetMin;
+            max = theInfoPanel2.offsetMax;
 
             right = max.x;
             max.x = -min.x;
             min.x = -right;
 
-            theizPanel2.offsetMax = max;
-            theizPanel2.offsetMin = min;
+            theInfoPanel2.offsetMax = max;
+            theInfoPanel2.offsetMin = min;
         }
 
         GameObject theCD_overlay1 = Instantiate(cd_overlay, gameObject.transform);
