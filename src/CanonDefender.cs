@@ -76,7 +76,7 @@ public class CanonDefender : Abilities {
 
         // Random.Range with ints excludes the upper bound, so the pick runs 1 to Count and is used
         // minus 1 as the index.
-        int thePickOfRandom = (int)Random.Range(1, veritaMenToKill.Count + 1);
+        int thePickOfRandom = Random.Range(1, veritaMenToKill.Count + 1);
 
         if(board.veritaMenOnBoard[veritaMenToKill[thePickOfRandom-1][0], veritaMenToKill[thePickOfRandom - 1][1]].gameObject.GetComponent<Bulldozer>()) //if the ability hits a bulldozer
         {
